@@ -374,8 +374,10 @@ public class LevelSelect :MonoBehaviour
 
     public void GoToMainMenu()
     {
-        // Ad calls here do not check "AdsRemoved", unlike HideBanner.
-        admob.ShowInterstitialAd();
+        if (PlayerPrefs.GetInt("AdsRemoved") == 0)
+        {
+            admob.ShowInterstitialAd();
+        }
         mainMenu.SetActive(true);
     }
 
@@ -394,11 +396,17 @@ public class LevelSelect :MonoBehaviour
         settingsMenu.SetActive(false);
         // Refresh the language buttons in case the language changed while settings were open.
         CheckLanguage();
-        admob.ShowInterstitialAd();
+        if (PlayerPrefs.GetInt("AdsRemoved") == 0)
+        {
+            admob.ShowInterstitialAd();
+        }
     }
     public void Quit()
     {
-        admob.ShowInterstitialAd();
+        if (PlayerPrefs.GetInt("AdsRemoved") == 0)
+        {
+            admob.ShowInterstitialAd();
+        }
         Application.Quit();
     }
 }
