@@ -121,9 +121,8 @@ public class NeighborAI:MonoBehaviour
                 inAttack = false;
                 soundControl.PlayMusicSound();
             }
+        }
 
-            // This block still needs a raycast hit on something within seeDistance to run, so the
-            // timed chase pauses when the ray hits nothing.
             if (isCatching)
             {
                 if (!player.wonGame)
@@ -148,7 +147,6 @@ public class NeighborAI:MonoBehaviour
                     }
                 }
             }
-        }
     }
 
     IEnumerator StartCatch()
