@@ -215,8 +215,9 @@ public static class Program
         }
         GameObject neighbor = Find("Neighbor");
         NavMeshAgent agent = neighbor.GetComponent<NavMeshAgent>();
-        AudioSource music = Find("Player").GetComponent<AudioSource>();
-        Console.WriteLine("Player " + Find("Player").transform.position + ", gameOver " + Find("Player").GetComponent<FirstPersonController>().gameOver);
+        GameObject player = Find("Player");
+        AudioSource music = player.GetComponent<AudioSource>();
+        Console.WriteLine("Player " + player.transform.position + ", gameOver " + player.GetComponent<FirstPersonController>().gameOver);
         Console.WriteLine(FormattableString.Invariant($"Neighbor {neighbor.transform.position}, speed {agent.speed}, WalkSpeed {neighbor.GetComponent<Animator>().GetFloat("WalkSpeed"):F2}, step sound {(neighbor.GetComponent<AudioSource>().isPlaying ? "playing" : "silent")}"));
         Console.WriteLine(FormattableString.Invariant($"Music {music.clip.name} at volume {music.volume:F2}, listener volume {AudioListener.volume:F2}"));
         Console.WriteLine("Minimap camera " + Find("MinimapCamera").transform.position);

@@ -22,7 +22,7 @@ namespace UnityEngine
         public static Action<string> BuildScene;
         public static readonly List<GameObject> scene = new List<GameObject>();
         internal static string nextScene;
-        static readonly List<(float at, MonoBehaviour owner, IEnumerator routine)> waiting = new List<(float, MonoBehaviour, IEnumerator)>();
+        static readonly List<(float at, IEnumerator routine)> waiting = new List<(float, IEnumerator)>();
 
         internal static List<T> Active<T>()
         {
@@ -54,7 +54,7 @@ namespace UnityEngine
             foreach (var due in waiting.Where(w => w.at <= time).ToList())
             {
                 waiting.Remove(due);
-                Run(due.owner, due.routine);
+                Run(due.routine);
             }
             Active<MonoBehaviour>().ForEach(b => Call(b, "LateUpdate"));
         }
@@ -65,17 +65,17 @@ namespace UnityEngine
         }
 
         // Runs a coroutine to its next yield and schedules the rest.
-        internal static void Run(MonoBehaviour owner, IEnumerator routine)
+        internal static void Run(IEnumerator routine)
         {
             if (routine.MoveNext())
             {
-                Wait(owner, routine, (routine.Current as WaitForSeconds)?.seconds ?? 0);
+                Wait(routine, (routine.Current as WaitForSeconds)?.seconds ?? 0);
             }
         }
 
-        internal static void Wait(MonoBehaviour owner, IEnumerator routine, float seconds)
+        internal static void Wait(IEnumerator routine, float seconds)
         {
-            waiting.Add((time + seconds, owner, routine));
+            waiting.Add((time + seconds, routine));
         }
     }
 
@@ -251,12 +251,12 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine)
         {
-            Host.Run(this, routine);
+            Host.Run(routine);
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
-            Host.Wait(this, Repeat(methodName, repeatRate), time);
+            Host.Wait(Repeat(methodName, repeatRate), time);
         }
 
         IEnumerator Repeat(string methodName, float repeatRate)
