@@ -157,11 +157,11 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             float nearest = maxDistance;
+            float[] origin = { ray.origin.x, ray.origin.y, ray.origin.z };
+            float[] direction = { ray.direction.x, ray.direction.y, ray.direction.z };
             foreach (BoxCollider box in Host.Active<BoxCollider>())
             {
                 Vector3 center = box.transform.position + box.center;
-                float[] origin = { ray.origin.x, ray.origin.y, ray.origin.z };
-                float[] direction = { ray.direction.x, ray.direction.y, ray.direction.z };
                 float[] middle = { center.x, center.y, center.z };
                 float[] half = { box.size.x / 2, box.size.y / 2, box.size.z / 2 };
                 float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
@@ -437,8 +437,8 @@ namespace UnityEngine.AI
                 return;
             }
             transform.forward = way.normalized;
-            velocity = way.normalized * (step / deltaTime);
-            transform.position += way.normalized * step;
+            velocity = transform.forward * (step / deltaTime);
+            transform.position += transform.forward * step;
         }
     }
 }
