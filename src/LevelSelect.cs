@@ -301,6 +301,14 @@ public class LevelSelect :MonoBehaviour
             admob.HideBanner();
         }
     }
+
+    void ShowInterstitialAd()
+    {
+        if (PlayerPrefs.GetInt("AdsRemoved") == 0)
+        {
+            admob.ShowInterstitialAd();
+        }
+    }
     //Level 1
     public void Open1Lvl()
     {
@@ -374,10 +382,7 @@ public class LevelSelect :MonoBehaviour
 
     public void GoToMainMenu()
     {
-        if (PlayerPrefs.GetInt("AdsRemoved") == 0)
-        {
-            admob.ShowInterstitialAd();
-        }
+        ShowInterstitialAd();
         mainMenu.SetActive(true);
     }
 
@@ -396,17 +401,11 @@ public class LevelSelect :MonoBehaviour
         settingsMenu.SetActive(false);
         // Refresh the language buttons in case the language changed while settings were open.
         CheckLanguage();
-        if (PlayerPrefs.GetInt("AdsRemoved") == 0)
-        {
-            admob.ShowInterstitialAd();
-        }
+        ShowInterstitialAd();
     }
     public void Quit()
     {
-        if (PlayerPrefs.GetInt("AdsRemoved") == 0)
-        {
-            admob.ShowInterstitialAd();
-        }
+        ShowInterstitialAd();
         Application.Quit();
     }
 }
